@@ -1,0 +1,195 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Collections.Generic;
+
+namespace CodeGenerator {
+  /// <summary>
+  /// Helper class for obtaining schema related information.
+  /// </summary>
+  public class SchemaHelper {
+    #region Private Variables
+    /// <summary>
+    /// Connection string used by SqlConnection class.
+    /// </summary>
+    private string strConn;
+    #endregion
+    #region Constructor
+    /// <summary>
+    /// Constructor
+    /// </summary>
+    /// <param name="connstr">Connection string.</param>
+    public SchemaHelper(string connstr) {
+      strConn = connstr;
+    }
+    #endregion
+    #region GetTables
+    /// <summary>
+    /// Obtains table information.
+    /// </summary>
+    /// <returns>Table information as a one dimensional array.</returns>
+    public string[] GetTables() {
+      SqlConnection sqlconn = new SqlConnection(strConn);
+      sqlconn.Open();
+      // Every row of the Tables collection is returned, without filtering on TABLE_TYPE.
+      DataTable Table = sqlconn.GetSchema("Tables");
+      sqlconn.Close();
+      // Sorting affects only reads through DefaultView; Rows keeps its original order, which is
+      // why the loop reads through the view.
+      Table.DefaultView.Sort = "TABLE_NAME";
+      string[] StrTables = new string[Table.Rows.Count];
+      for (int i = 0; i < StrTables.Length; i++)
+        StrTables[i] = Table.DefaultView[i]["TABLE_NAME"].ToString();
+      return StrTables;
+    }
+    #endregion
+    #region GetColumns
+    /// <summary>
+    /// Obtains column information.
+    /// </summary>
+    /// <param name="tableName">Name of the table.</param>
+    /// <returns>List of columns.</returns>
+    public List<Column> GetColumns(string tableName) {
+      SqlConnection sqlconn = new SqlConnection(strConn);
+      // Restrictions are catalog, owner, table and column in that order. Only the table name is
+      // set, so same-named tables in different schemas all contribute rows.
+      string[] restrictions = new string[] { null, null, tableName, null };
+      sqlconn.Open();
+      DataTable Table = sqlconn.GetSchema("Columns", restrictions);
+      sqlconn.Close();
+      DataView Columns = Table.DefaultView;
+      // Ordinal position keeps the declared column order, which becomes the parameter and column
+      // order in the generated procedures.
+      Columns.Sort = "ORDINAL_POSITION";
+      string[] pkTable = GetPrimaryKeys(tableName);
+      string[] fkTable = GetForeignKeys(tableName);
+      List<Column> cols = new List<Column>();
+      for (int i = 0; i < Columns.Count; i++) {
+        Column c = new Column();
+        c.ColumnName = Columns[i]["COLUMN_NAME"].ToString();
+        c.DataType = Columns[i]["DATA_TYPE"].ToString();
+        if (c.DataType == "varchar" || c.DataType == "char")
+          c.MaxLength = int.Parse(Columns[i]["CHARACTER_MAXIMUM_LENGTH"].ToString());
+        else
+          c.MaxLength = -1;
+        // Types not listed here keep ClrDataType as the empty default.
+        switch (c.DataType) {
+          case "binary":
+          case "image":
+          case "rowversion":
+          case "varbinary":
+            c.ClrDataType = "byte[]";
+            break;
+          case "char":
+            c.ClrDataType = "char";
+            break;
+          case "int":
+            c.ClrDataType = "int";
+            break;
+          case "nchar":
+          case "nvarchar":
+          case "text":
+          case "ntext":
+          case "varchar":
+          case "xml":
+            c.ClrDataType = "string";
+            break;
+          case "datetime":
+          case "smalldatetime":
+            c.ClrDataType = "DateTime";
+            break;
+          case "decimal":
+          case "money":
+          case "numeric":
+          case "smallmoney":
+            c.ClrDataType = "decimal";
+            break;
+          case "real":
+            c.ClrDataType = "Single";
+            break;
+          case "float":
+            c.ClrDataType = "double";
+            break;
+          case "uniqueidentifier":
+            c.ClrDataType = "Guid";
+            break;
+          case "bit":
+            c.ClrDataType = "bool";
+            break;
+          case "tinyint":
+            c.ClrDataType = "byte";
+            break;
+          case "smallint":
+            c.ClrDataType = "Int16";
+            break;
+          case "bigint":
+            c.ClrDataType = "Int64";
+            break;
+          case "sql_variant":
+            c.ClrDataType = "object";
+            break;
+        }
+        // Matching is by exact, case-sensitive name comparison against the key lists.
+        for (int j = 0; j < pkTable.Length; j++)
+          if (pkTable[j] == c.ColumnName)
+            c.IsPrimaryKey = true;
+        for (int j = 0; j < fkTable.Length; j++)
+          if (fkTable[j] == c.ColumnName)
+            c.IsForeignKey = true;
+        cols.Add(c);
+      }
+      return cols;
+    }
+    #endregion
+    #region Private Methods
+    #region GetPrimaryKeys
+    /// <summary>
+    /// Obtains primary keys of a table.
+    /// </summary>
+    /// <param name="tblName">Name of the table.</param>
+    /// <returns>Primary key columns of a table.</returns>
+    private string[] GetPrimaryKeys(string tblName) {
+      SqlConnection sqlconn = new SqlConnection(strConn);
+      string[] restrictions = new string[] { null, null, tblName, null };
+      sqlconn.Open();
+      // IndexColumns lists the columns of the table's indexes. Every column returned is flagged as
+      // a primary key.
+      DataTable Table = sqlconn.GetSchema("IndexColumns", restrictions);
+      sqlconn.Close();
+      Table.DefaultView.Sort = "ORDINAL_POSITION";
+      string[] pk = new string[Table.Rows.Count];
+      for (int i = 0; i < pk.Length; i++)
+        pk[i] = Table.DefaultView[i]["COLUMN_NAME"].ToString();
+      return pk;
+    }
+    #endregion
+
+    #region GetForeignKeys
+    /// <summary>
+    /// Obtains foreign key columns of a table.
+    /// </summary>
+    /// <param name="tblName">Name of the table.</param>
+    /// <returns>Foreign key columns of a table.</returns>
+    private string[] GetForeignKeys(string tblName) {
+      SqlConnection sqlconn = new SqlConnection(strConn);
+      string[] restrictions = new string[] { null, null, tblName, null };
+      sqlconn.Open();
+      DataTable Table = sqlconn.GetSchema("ForeignKeys", restrictions);
+      sqlconn.Close();
+      string[] fk = new string[Table.Rows.Count];
+      for (int i = 0; i < fk.Length; i++) {
+        string name = Table.Rows[i]["CONSTRAINT_NAME"].ToString();
+        // The referenced table name is taken as the text after the last underscore of the
+        // constraint name. For example, "FK_Orders_Customers" gives "Customers".
+        name = name.Substring(name.LastIndexOf("_") + 1);
+        string[] pk = GetPrimaryKeys(name);
+        // The first key column of the referenced table is used as this table's foreign key column
+        // name. This requires that table to return at least one key column.
+        fk[i] = pk[0];
+      }
+      return fk;
+    }
+    #endregion
+    #endregion
+  }
+}
