@@ -772,10 +772,11 @@ namespace CodeGenerator
                 w.Write("using System.Configuration;\r\n");
             }
             w.Write("\r\n");
-            // Written even when Namespace is empty, unlike the table classes, so an empty
-            // Namespace gives a helper file that does not compile.
-            w.Write("namespace " + codesettings.Namespace + "\r\n");
-            w.Write("{\r\n");
+            if (codesettings.Namespace!="")
+            {
+                w.Write("namespace " + codesettings.Namespace + "\r\n");
+                w.Write("{\r\n");
+            }
             // Decoded as ASCII, so any non-ASCII character in the template becomes "?".
             string s1 = Encoding.ASCII.GetString(buf);
             
@@ -787,7 +788,10 @@ namespace CodeGenerator
                 s1 = s1.Replace("ConfigurationManager.ConnectionStrings[\"connectionstring\"].ConnectionString", "@\"" + (strConn ?? "").Replace("\"", "\"\"") + "\"");
             }
             w.Write(s1);
-            w.Write("}\r\n");
+            if (codesettings.Namespace!="")
+            {
+                w.Write("}\r\n");
+            }
             w.Close();
             s.Close();
         }
