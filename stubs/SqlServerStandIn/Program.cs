@@ -1,8 +1,8 @@
 // A stand-in for SQL Server, for trying and testing CodeGenerator where no SQL Server can be had. It
 // speaks enough TDS, on 127.0.0.1 and without encryption, for System.Data.SqlClient to log in (any
 // user and password) and to run the schema queries of GetSchema for Tables, Columns, IndexColumns and
-// ForeignKeys, answered from the tables that a CREATE TABLE script makes (Schema.cs). It answers
-// nothing else: every other request gets a TDS error.
+// ForeignKeys and selects on the key constraints, answered from the tables that a CREATE TABLE script
+// makes (Schema.cs). It answers nothing else: every other request gets a TDS error.
 // Start: SqlServerStandIn.exe PORT SCRIPT
 using System;
 using System.Collections.Generic;
@@ -48,7 +48,8 @@ namespace SqlServerStandIn
         static readonly byte[] Prelogin = { 0, 0, 26, 0, 6, 1, 0, 32, 0, 1, 2, 0, 33, 0, 1, 3, 0, 34, 0, 4, 4, 0, 38, 0, 1, 0xFF,
             10, 50, 0x06, 0x40, 0, 0, 2, 0, 0, 0, 0, 0, 0 };
         static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
-        static readonly HashSet<string> IntColumns = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "ORDINAL_POSITION", "CHARACTER_MAXIMUM_LENGTH" };
+        static readonly HashSet<string> IntColumns = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "ORDINAL_POSITION", "CHARACTER_MAXIMUM_LENGTH",
+            "NUMERIC_PRECISION", "NUMERIC_SCALE" };
 
         readonly Stream stream;
         readonly Schema schema;

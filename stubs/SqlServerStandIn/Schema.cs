@@ -1,6 +1,7 @@
 // Part of the SQL Server stand-in (see Program.cs): reads the CREATE TABLE statements of a script and
 // computes from them the rows of the four schema queries that System.Data.SqlClient's GetSchema sends
-// for Tables, Columns, IndexColumns and ForeignKeys. It runs no other SQL.
+// for Tables, Columns, IndexColumns and ForeignKeys, and of selects on TABLE_CONSTRAINTS and
+// KEY_COLUMN_USAGE. It runs no other SQL.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,9 +19,12 @@ namespace SqlServerStandIn
             public string Name;
             public string PrimaryKeyName;
             public List<string> PrimaryKey = new List<string>();
-            // name, type, declared length of a char type or null, nullable
+            // name, type, declared length of a char type (-1 for max) or null, nullable, precision and
+            // scale of a decimal type or null
             public List<object[]> Columns = new List<object[]>();
-            public List<string> ForeignKeys = new List<string>();
+            // name and columns of each unique and each foreign key constraint
+            public List<KeyValuePair<string, string[]>> Uniques = new List<KeyValuePair<string, string[]>>();
+            public List<KeyValuePair<string, string[]>> ForeignKeys = new List<KeyValuePair<string, string[]>>();
         }
 
         // The columns of each view or procedure, in the order that its rows hold them.
@@ -29,8 +33,10 @@ namespace SqlServerStandIn
             { "INFORMATION_SCHEMA.TABLES", new[] { "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "TABLE_TYPE" } },
             { "INFORMATION_SCHEMA.TABLE_CONSTRAINTS", new[] { "CONSTRAINT_CATALOG", "CONSTRAINT_SCHEMA", "CONSTRAINT_NAME",
                 "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "CONSTRAINT_TYPE", "IS_DEFERRABLE", "INITIALLY_DEFERRED" } },
+            { "INFORMATION_SCHEMA.KEY_COLUMN_USAGE", new[] { "CONSTRAINT_CATALOG", "CONSTRAINT_SCHEMA", "CONSTRAINT_NAME",
+                "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "COLUMN_NAME", "ORDINAL_POSITION" } },
             { "sys.sp_columns_managed", new[] { "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "COLUMN_NAME",
-                "ORDINAL_POSITION", "IS_NULLABLE", "DATA_TYPE", "CHARACTER_MAXIMUM_LENGTH" } },
+                "ORDINAL_POSITION", "IS_NULLABLE", "DATA_TYPE", "CHARACTER_MAXIMUM_LENGTH", "NUMERIC_PRECISION", "NUMERIC_SCALE" } },
             { "sys.sp_indexcolumns_managed", new[] { "table_catalog", "table_schema", "table_name", "constraint_name",
                 "column_name", "ordinal_position" } }
         };
@@ -54,28 +60,45 @@ namespace SqlServerStandIn
                 t.PrimaryKeyName = "PK_" + t.Name;
                 foreach (string item in Regex.Split(m.Groups[2].Value, @",(?![^()]*\))").Select(s => s.Trim()))
                 {
-                    Match pk = Regex.Match(item, @"^constraint\s+" + Name + @"\s+primary\s+key\s*\(([^)]*)\)$", Options);
-                    Match fk = Regex.Match(item, @"^constraint\s+" + Name + @"\s+foreign\s+key\s*\(\s*" + Name
+                    Match pk = Regex.Match(item, @"^constraint\s+" + Name + @"\s+(primary\s+key|unique)\s*\(([^)]*)\)$", Options);
+                    // A foreign key without a constraint name gets one made as SQL Server makes it.
+                    Match fk = Regex.Match(item, @"^(?:constraint\s+" + Name + @"\s+)?foreign\s+key\s*\(\s*" + Name
                         + @"\s*\)\s*references\s+" + Name + @"\s*\(\s*" + Name + @"\s*\)$", Options);
-                    Match column = Regex.Match(item, "^" + Name + @"\s+(\w+)\s*(?:\(\s*(\d+)\s*(?:,\s*\d+\s*)?\))?"
+                    Match column = Regex.Match(item, "^" + Name + @"\s+(\w+)\s*(?:\(\s*(\d+|max)\s*(?:,\s*(\d+)\s*)?\))?"
                         + @"((?:\s+(?:not\s+null|null|identity(?:\s*\(\s*\d+\s*,\s*\d+\s*\))?|primary\s+key))*)$", Options);
                     if (pk.Success)
                     {
-                        t.PrimaryKeyName = Unquote(pk.Groups[1].Value);
-                        t.PrimaryKey.AddRange(pk.Groups[2].Value.Split(',').Select(s => Unquote(s.Trim())));
+                        string[] keyColumns = pk.Groups[3].Value.Split(',').Select(s => Unquote(s.Trim())).ToArray();
+                        if (pk.Groups[2].Value.ToLowerInvariant() == "unique")
+                            t.Uniques.Add(new KeyValuePair<string, string[]>(Unquote(pk.Groups[1].Value), keyColumns));
+                        else
+                        {
+                            t.PrimaryKeyName = Unquote(pk.Groups[1].Value);
+                            t.PrimaryKey.AddRange(keyColumns);
+                        }
                     }
                     else if (fk.Success)
-                        t.ForeignKeys.Add(Unquote(fk.Groups[1].Value));
+                    {
+                        string fkColumn = Unquote(fk.Groups[2].Value);
+                        string name = fk.Groups[1].Success ? Unquote(fk.Groups[1].Value) : string.Format("FK__{0}__{1}__{2:X8}",
+                            Cut(t.Name, 9), Cut(fkColumn, 5), (t.Name + fkColumn).GetHashCode());
+                        t.ForeignKeys.Add(new KeyValuePair<string, string[]>(name, new[] { fkColumn }));
+                    }
                     else if (column.Success)
                     {
                         string name = Unquote(column.Groups[1].Value), type = column.Groups[2].Value.ToLowerInvariant();
-                        string modifiers = column.Groups[4].Value.ToLowerInvariant();
-                        object length = null;
+                        string modifiers = column.Groups[5].Value.ToLowerInvariant();
+                        object length = null, precision = null, scale = null;
                         if (type == "char" || type == "varchar" || type == "nchar" || type == "nvarchar")
-                            length = column.Groups[3].Success ? int.Parse(column.Groups[3].Value) : 1;
+                            length = !column.Groups[3].Success ? 1 : column.Groups[3].Value.ToLowerInvariant() == "max" ? -1 : int.Parse(column.Groups[3].Value);
+                        if (type == "decimal" || type == "numeric")
+                        {
+                            precision = column.Groups[3].Success ? int.Parse(column.Groups[3].Value) : 18;
+                            scale = column.Groups[4].Success ? int.Parse(column.Groups[4].Value) : 0;
+                        }
                         if (modifiers.Contains("primary"))
                             t.PrimaryKey.Add(name);
-                        t.Columns.Add(new object[] { name, type, length, !Regex.IsMatch(modifiers, @"not\s+null|primary") });
+                        t.Columns.Add(new object[] { name, type, length, !Regex.IsMatch(modifiers, @"not\s+null|primary"), precision, scale });
                     }
                     else
                         throw new FormatException("Statement outside the CREATE TABLE subset: " + text);
@@ -87,6 +110,11 @@ namespace SqlServerStandIn
         static string Unquote(string name)
         {
             return name.Trim('[', ']');
+        }
+
+        static string Cut(string name, int length)
+        {
+            return name.Length > length ? name.Substring(0, length) : name;
         }
 
         /// <summary>
@@ -154,21 +182,38 @@ namespace SqlServerStandIn
                     case "INFORMATION_SCHEMA.TABLE_CONSTRAINTS":
                         if (t.PrimaryKey.Count > 0)
                             yield return new object[] { catalog, "dbo", t.PrimaryKeyName, catalog, "dbo", t.Name, "PRIMARY KEY", "NO", "NO" };
-                        foreach (string fk in t.ForeignKeys)
-                            yield return new object[] { catalog, "dbo", fk, catalog, "dbo", t.Name, "FOREIGN KEY", "NO", "NO" };
+                        foreach (KeyValuePair<string, string[]> u in t.Uniques)
+                            yield return new object[] { catalog, "dbo", u.Key, catalog, "dbo", t.Name, "UNIQUE", "NO", "NO" };
+                        foreach (KeyValuePair<string, string[]> fk in t.ForeignKeys)
+                            yield return new object[] { catalog, "dbo", fk.Key, catalog, "dbo", t.Name, "FOREIGN KEY", "NO", "NO" };
+                        break;
+                    case "INFORMATION_SCHEMA.KEY_COLUMN_USAGE":
+                        foreach (KeyValuePair<string, string[]> k in Keys(t).Concat(t.ForeignKeys))
+                            for (int i = 0; i < k.Value.Length; i++)
+                                yield return new object[] { catalog, "dbo", k.Key, catalog, "dbo", t.Name, k.Value[i], i + 1 };
                         break;
                     case "SYS.SP_COLUMNS_MANAGED":
                         for (int i = 0; i < t.Columns.Count; i++)
                         {
                             object[] c = t.Columns[i];
-                            yield return new object[] { catalog, "dbo", t.Name, c[0], i + 1, (bool)c[3] ? "YES" : "NO", c[1], c[2] };
+                            yield return new object[] { catalog, "dbo", t.Name, c[0], i + 1, (bool)c[3] ? "YES" : "NO", c[1], c[2], c[4], c[5] };
                         }
                         break;
                     case "SYS.SP_INDEXCOLUMNS_MANAGED":
-                        for (int i = 0; i < t.PrimaryKey.Count; i++)
-                            yield return new object[] { catalog, "dbo", t.Name, t.PrimaryKeyName, t.PrimaryKey[i], i + 1 };
+                        // The primary key and each unique constraint have an index of the same name.
+                        foreach (KeyValuePair<string, string[]> k in Keys(t))
+                            for (int i = 0; i < k.Value.Length; i++)
+                                yield return new object[] { catalog, "dbo", t.Name, k.Key, k.Value[i], i + 1 };
                         break;
                 }
+        }
+
+        static IEnumerable<KeyValuePair<string, string[]>> Keys(Table t)
+        {
+            if (t.PrimaryKey.Count > 0)
+                yield return new KeyValuePair<string, string[]>(t.PrimaryKeyName, t.PrimaryKey.ToArray());
+            foreach (KeyValuePair<string, string[]> u in t.Uniques)
+                yield return u;
         }
     }
 }
