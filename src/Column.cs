@@ -24,9 +24,21 @@ namespace CodeGenerator {
     #endregion
     #region MaxLength
     /// <summary>
-    /// Applicable for char, varchar values.
+    /// Applicable for char, varchar, nchar, nvarchar, binary, varbinary values; -1 stands for max.
     /// </summary>
     public int MaxLength = -1;
+    #endregion
+    #region Precision
+    /// <summary>
+    /// Applicable for decimal, numeric values.
+    /// </summary>
+    public int Precision = 18;
+    #endregion
+    #region Scale
+    /// <summary>
+    /// Applicable for decimal, numeric values.
+    /// </summary>
+    public int Scale = 0;
     #endregion
     #region IsPrimaryKey
     /// <summary>

@@ -68,10 +68,14 @@ namespace CodeGenerator {
         Column c = new Column();
         c.ColumnName = Columns[i]["COLUMN_NAME"].ToString();
         c.DataType = Columns[i]["DATA_TYPE"].ToString();
-        if (c.DataType == "varchar" || c.DataType == "char")
+        if (c.DataType == "varchar" || c.DataType == "char" || c.DataType == "nvarchar" || c.DataType == "nchar" || c.DataType == "varbinary" || c.DataType == "binary")
           c.MaxLength = int.Parse(Columns[i]["CHARACTER_MAXIMUM_LENGTH"].ToString());
         else
           c.MaxLength = -1;
+        if (c.DataType == "decimal" || c.DataType == "numeric") {
+          c.Precision = int.Parse(Columns[i]["NUMERIC_PRECISION"].ToString());
+          c.Scale = int.Parse(Columns[i]["NUMERIC_SCALE"].ToString());
+        }
         // Types not listed here keep ClrDataType as the empty default.
         switch (c.DataType) {
           case "binary":
@@ -81,7 +85,7 @@ namespace CodeGenerator {
             c.ClrDataType = "byte[]";
             break;
           case "char":
-            c.ClrDataType = "char";
+            c.ClrDataType = c.MaxLength == 1 ? "char" : "string";
             break;
           case "int":
             c.ClrDataType = "int";
@@ -94,9 +98,17 @@ namespace CodeGenerator {
           case "xml":
             c.ClrDataType = "string";
             break;
+          case "date":
           case "datetime":
+          case "datetime2":
           case "smalldatetime":
             c.ClrDataType = "DateTime";
+            break;
+          case "datetimeoffset":
+            c.ClrDataType = "DateTimeOffset";
+            break;
+          case "time":
+            c.ClrDataType = "TimeSpan";
             break;
           case "decimal":
           case "money":
@@ -152,8 +164,12 @@ namespace CodeGenerator {
       SqlConnection sqlconn = new SqlConnection(strConn);
       string[] restrictions = new string[] { null, null, tblName, null };
       sqlconn.Open();
-      // IndexColumns lists the columns of the table's indexes. Every column returned is flagged as
-      // a primary key.
+      // IndexColumns lists the columns of the table's indexes. The fourth restriction keeps those of
+      // the primary key's index, which bears the constraint's name; without a primary key it is "",
+      // which names no index.
+      SqlCommand cmd = new SqlCommand("select CONSTRAINT_NAME from INFORMATION_SCHEMA.TABLE_CONSTRAINTS where TABLE_NAME = @Table and CONSTRAINT_TYPE = 'PRIMARY KEY'", sqlconn);
+      cmd.Parameters.AddWithValue("@Table", tblName);
+      restrictions[3] = Convert.ToString(cmd.ExecuteScalar());
       DataTable Table = sqlconn.GetSchema("IndexColumns", restrictions);
       sqlconn.Close();
       Table.DefaultView.Sort = "ORDINAL_POSITION";
@@ -175,18 +191,17 @@ namespace CodeGenerator {
       string[] restrictions = new string[] { null, null, tblName, null };
       sqlconn.Open();
       DataTable Table = sqlconn.GetSchema("ForeignKeys", restrictions);
-      sqlconn.Close();
       string[] fk = new string[Table.Rows.Count];
       for (int i = 0; i < fk.Length; i++) {
         string name = Table.Rows[i]["CONSTRAINT_NAME"].ToString();
-        // The referenced table name is taken as the text after the last underscore of the
-        // constraint name. For example, "FK_Orders_Customers" gives "Customers".
-        name = name.Substring(name.LastIndexOf("_") + 1);
-        string[] pk = GetPrimaryKeys(name);
-        // The first key column of the referenced table is used as this table's foreign key column
-        // name. This requires that table to return at least one key column.
-        fk[i] = pk[0];
+        // The constraint's first column, as KEY_COLUMN_USAGE lists it, is this table's foreign key
+        // column.
+        SqlCommand cmd = new SqlCommand("select COLUMN_NAME from INFORMATION_SCHEMA.KEY_COLUMN_USAGE where CONSTRAINT_NAME = @Name and TABLE_NAME = @Table order by ORDINAL_POSITION", sqlconn);
+        cmd.Parameters.AddWithValue("@Name", name);
+        cmd.Parameters.AddWithValue("@Table", tblName);
+        fk[i] = cmd.ExecuteScalar().ToString();
       }
+      sqlconn.Close();
       return fk;
     }
     #endregion

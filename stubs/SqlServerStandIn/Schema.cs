@@ -19,8 +19,8 @@ namespace SqlServerStandIn
             public string Name;
             public string PrimaryKeyName;
             public List<string> PrimaryKey = new List<string>();
-            // name, type, declared length of a char type (-1 for max) or null, nullable, precision and
-            // scale of a decimal type or null
+            // name, type, declared length of a char or binary type (-1 for max) or null, nullable,
+            // precision and scale of a decimal type or null
             public List<object[]> Columns = new List<object[]>();
             // name and columns of each unique and each foreign key constraint
             public List<KeyValuePair<string, string[]>> Uniques = new List<KeyValuePair<string, string[]>>();
@@ -89,7 +89,7 @@ namespace SqlServerStandIn
                         string name = Unquote(column.Groups[1].Value), type = column.Groups[2].Value.ToLowerInvariant();
                         string modifiers = column.Groups[5].Value.ToLowerInvariant();
                         object length = null, precision = null, scale = null;
-                        if (type == "char" || type == "varchar" || type == "nchar" || type == "nvarchar")
+                        if (type == "char" || type == "varchar" || type == "nchar" || type == "nvarchar" || type == "binary" || type == "varbinary")
                             length = !column.Groups[3].Success ? 1 : column.Groups[3].Value.ToLowerInvariant() == "max" ? -1 : int.Parse(column.Groups[3].Value);
                         if (type == "decimal" || type == "numeric")
                         {
