@@ -61,9 +61,8 @@ namespace CodeGenerator
             WriteDeleteMethod();
             WriteSelectAllMethod();
             WriteSelectByPKMethod();
-            // Runs once per foreign-key column, but each call writes a method that takes every
-            // foreign key, so a table with two foreign keys gets two identical overloads that will
-            // not compile together.
+            // Runs once, at the first foreign-key column, and writes methods that take every
+            // foreign key.
             if (sqlsettings.GenerateScriptForFKProcedures)
             {
                 foreach (Column c in columns)
@@ -72,6 +71,7 @@ namespace CodeGenerator
                     {
                         WriteSelectByFKMethod();
                         WriteDeleteByFKMethod();
+                        break;
                     }
                 }
             }
@@ -319,9 +319,8 @@ namespace CodeGenerator
         }
 
         /// <summary>
-        /// Assumes one primary-key column. With none the method has no parentheses and p[0] is
-        /// never closed, and with several it gets more than one parameter list; either way the
-        /// output does not compile.
+        /// Takes one parameter for each primary-key column, and none when the table has no
+        /// primary key.
         /// </summary>
         void WriteDeleteMethod()
         {
@@ -329,34 +328,36 @@ namespace CodeGenerator
             builder.Append("public static int");
             builder.Append(" ");
             builder.Append(codesettings.DeleteMethodName);
+            builder.Append("(");
             foreach (Column c in columns)
             {
                 if (c.IsPrimaryKey)
                 {
-                    builder.Append("(");
                     builder.Append(c.ClrDataType);
                     builder.Append(" ");
                     builder.Append(c.ColumnName);
-                    builder.Append(")");
+                    builder.Append(",");
                 }
             }
+            builder.Replace(",", "", builder.Length - 1, 1);
+            builder.Append(")");
             builder.Append("\r\n"); //insert a new line
             builder.Append("\t\t");
             builder.Append("{");
             string deleteSPName = sqlsettings.Prefix + tableName + sqlsettings.Suffixes[2];
             builder.Append("\r\n"); //insert a new line
             builder.Append("\t\t\t");
-            // The array is fixed at one entry to match the single key column the delete procedure
-            // takes.
-            builder.Append("SqlParameter[] p=new SqlParameter[1];");
-            builder.Append("\r\n"); //insert a new line
-            builder.Append("\t\t\t");
-            builder.Append("p[0]=new SqlParameter(");
-            builder.Append("\"");
+            // The array holds one entry for each key column that the delete procedure takes.
+            builder.Append("SqlParameter[] p=new SqlParameter[" + columns.Count(c => c.IsPrimaryKey) + "];");
+            int j = 0;
             foreach (Column c in columns)
             {
                 if (c.IsPrimaryKey)
                 {
+                    builder.Append("\r\n"); //insert a new line
+                    builder.Append("\t\t\t");
+                    builder.Append("p[" + j++ + "]=new SqlParameter(");
+                    builder.Append("\"");
                     builder.Append("@"+c.ColumnName);
                     builder.Append("\"");
                     builder.Append(",");
@@ -463,8 +464,8 @@ namespace CodeGenerator
         }
 
         /// <summary>
-        /// Same single-primary-key assumption as the delete method: the signature and p[0] are
-        /// built from whichever columns are flagged as keys.
+        /// Like the delete method, the signature and p[] are built from whichever columns are
+        /// flagged as keys.
         /// </summary>
         void WriteSelectByPKMethod()
         {
@@ -486,17 +487,19 @@ namespace CodeGenerator
             }
             
             builder.Append(codesettings.SelectByPKMethodName);
+            builder.Append("(");
             foreach (Column c in columns)
             {
                 if (c.IsPrimaryKey)
                 {
-                    builder.Append("(");
                     builder.Append(c.ClrDataType);
                     builder.Append(" ");
                     builder.Append(c.ColumnName);
-                    builder.Append(")");
+                    builder.Append(",");
                 }
             }
+            builder.Replace(",", "", builder.Length - 1, 1);
+            builder.Append(")");
             builder.Append("\r\n"); //insert a new line
             builder.Append("\t\t");
             builder.Append("{");
@@ -505,15 +508,16 @@ namespace CodeGenerator
             // Uses Suffixes[4], so the select-by-key procedure name is Prefix + table + fifth
             // suffix.
             string selectByPkSPName = sqlsettings.Prefix + tableName + sqlsettings.Suffixes[4];
-            builder.Append("SqlParameter[] p=new SqlParameter[1];");
-            builder.Append("\r\n"); //insert a new line
-            builder.Append("\t\t\t");
-            builder.Append("p[0]=new SqlParameter(");
-            builder.Append("\"");
+            builder.Append("SqlParameter[] p=new SqlParameter[" + columns.Count(c => c.IsPrimaryKey) + "];");
+            int j = 0;
             foreach (Column c in columns)
             {
                 if (c.IsPrimaryKey)
                 {
+                    builder.Append("\r\n"); //insert a new line
+                    builder.Append("\t\t\t");
+                    builder.Append("p[" + j++ + "]=new SqlParameter(");
+                    builder.Append("\"");
                     builder.Append("@"+c.ColumnName);
                     builder.Append("\"");
                     builder.Append(",");
@@ -575,8 +579,7 @@ namespace CodeGenerator
             builder.Append("\r\n"); //insert a new line
         }
         /// <summary>
-        /// Every foreign-key column is written into one signature and one p[0], so this only
-        /// compiles for a table with exactly one foreign key.
+        /// Every foreign-key column is written into one signature and p[], one entry each.
         /// </summary>
         void WriteSelectByFKMethod()
         {
@@ -598,17 +601,19 @@ namespace CodeGenerator
             }
 
             builder.Append(codesettings.SelectByFKMethodName);
+            builder.Append("(");
             foreach (Column c in columns)
             {
                 if (c.IsForeignKey)
                 {
-                    builder.Append("(");
                     builder.Append(c.ClrDataType);
                     builder.Append(" ");
                     builder.Append(c.ColumnName);
-                    builder.Append(")");
+                    builder.Append(",");
                 }
             }
+            builder.Replace(",", "", builder.Length - 1, 1);
+            builder.Append(")");
             builder.Append("\r\n"); //insert a new line
             builder.Append("\t\t");
             builder.Append("{");
@@ -616,15 +621,16 @@ namespace CodeGenerator
             builder.Append("\t\t\t");
             // Uses Suffixes[5]; the delete-by-foreign-key method below uses Suffixes[6].
             string selectByFkSPName = sqlsettings.Prefix + tableName + sqlsettings.Suffixes[5];
-            builder.Append("SqlParameter[] p=new SqlParameter[1];");
-            builder.Append("\r\n"); //insert a new line
-            builder.Append("\t\t\t");
-            builder.Append("p[0]=new SqlParameter(");
-            builder.Append("\"");
+            builder.Append("SqlParameter[] p=new SqlParameter[" + columns.Count(c => c.IsForeignKey) + "];");
+            int j = 0;
             foreach (Column c in columns)
             {
                 if (c.IsForeignKey)
                 {
+                    builder.Append("\r\n"); //insert a new line
+                    builder.Append("\t\t\t");
+                    builder.Append("p[" + j++ + "]=new SqlParameter(");
+                    builder.Append("\"");
                     builder.Append("@"+c.ColumnName);
                     builder.Append("\"");
                     builder.Append(",");
@@ -686,8 +692,7 @@ namespace CodeGenerator
             builder.Append("\r\n"); //insert a new line
         }
         /// <summary>
-        /// Returns the row count from ExecuteNonQuery. Like the select, it compiles only when the
-        /// table has exactly one foreign key.
+        /// Returns the row count from ExecuteNonQuery. Like the select, it takes every foreign key.
         /// </summary>
         void WriteDeleteByFKMethod()
         {
@@ -695,32 +700,35 @@ namespace CodeGenerator
             builder.Append("public static int");
             builder.Append(" ");
             builder.Append(codesettings.DeleteByFKMethodName);
+            builder.Append("(");
             foreach (Column c in columns)
             {
                 if (c.IsForeignKey)
                 {
-                    builder.Append("(");
                     builder.Append(c.ClrDataType);
                     builder.Append(" ");
                     builder.Append(c.ColumnName);
-                    builder.Append(")");
+                    builder.Append(",");
                 }
             }
+            builder.Replace(",", "", builder.Length - 1, 1);
+            builder.Append(")");
             builder.Append("\r\n"); //insert a new line
             builder.Append("\t\t");
             builder.Append("{");
             builder.Append("\r\n"); //insert a new line
             builder.Append("\t\t\t");
             string deleteByFkSPName = sqlsettings.Prefix + tableName + sqlsettings.Suffixes[6];
-            builder.Append("SqlParameter[] p=new SqlParameter[1];");
-            builder.Append("\r\n"); //insert a new line
-            builder.Append("\t\t\t");
-            builder.Append("p[0]=new SqlParameter(");
-            builder.Append("\"");
+            builder.Append("SqlParameter[] p=new SqlParameter[" + columns.Count(c => c.IsForeignKey) + "];");
+            int j = 0;
             foreach (Column c in columns)
             {
                 if (c.IsForeignKey)
                 {
+                    builder.Append("\r\n"); //insert a new line
+                    builder.Append("\t\t\t");
+                    builder.Append("p[" + j++ + "]=new SqlParameter(");
+                    builder.Append("\"");
                     builder.Append("@"+c.ColumnName);
                     builder.Append("\"");
                     builder.Append(",");

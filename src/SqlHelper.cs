@@ -61,12 +61,13 @@ namespace CodeGenerator {
       WriteSelectAll();
       WriteSelectByPK();
       if (sqlsettings.GenerateScriptForFKProcedures) {
-        // The pair of foreign key procedures is emitted once for each column flagged as a foreign
-        // key, and each emission lists every flagged column.
+        // The pair of foreign key procedures is emitted once, at the first column flagged as a
+        // foreign key, and lists every flagged column.
         foreach (Column c in columns)
           if (c.IsForeignKey) {
             WriteSelectByFK();
             WriteDeleteByFK();
+            break;
           }
       }
       // All procedures are buffered in the builder and written in a single call. Close flushes the
@@ -215,22 +216,30 @@ namespace CodeGenerator {
               if (sqlsettings.IncludePrimaryKeyInInsert) {
                 builder.Append("@" + c.ColumnName + " ");
                 builder.Append(c.DataType);
-                // A length is written only for char and varchar with a known length; other types
-                // get their default size. For example, varchar with MaxLength 50 gives "@Name
-                // varchar(50),".
-                if (c.DataType == "char" || c.DataType == "varchar")
+                // A length is written for char, varchar, nchar, nvarchar, binary and varbinary, max
+                // where MaxLength is -1, and a precision and scale for decimal and numeric; other
+                // types get their default size. For example, varchar with MaxLength 50 gives "@Name varchar(50),".
+                if (c.DataType == "char" || c.DataType == "varchar" || c.DataType == "nchar" || c.DataType == "nvarchar" || c.DataType == "binary" || c.DataType == "varbinary")
                   if (c.MaxLength != -1)
                     builder.Append("(" + c.MaxLength + ")");
+                  else
+                    builder.Append("(max)");
+                if (c.DataType == "decimal" || c.DataType == "numeric")
+                  builder.Append("(" + c.Precision + "," + c.Scale + ")");
                 builder.Append(",");
               }
             }
             else {
               builder.Append("@" + c.ColumnName + " ");
               builder.Append(c.DataType);
-              if (c.DataType == "char" || c.DataType == "varchar") {
+              if (c.DataType == "char" || c.DataType == "varchar" || c.DataType == "nchar" || c.DataType == "nvarchar" || c.DataType == "binary" || c.DataType == "varbinary") {
                 if (c.MaxLength != -1)
                   builder.Append("(" + c.MaxLength + ")");
+                else
+                  builder.Append("(max)");
               }
+              if (c.DataType == "decimal" || c.DataType == "numeric")
+                builder.Append("(" + c.Precision + "," + c.Scale + ")");
               builder.Append(",");
             }
           // Every parameter ends with a comma. This replaces only the last character, so "(@A
@@ -243,10 +252,14 @@ namespace CodeGenerator {
           foreach (Column c in columns) {
             builder.Append("@" + c.ColumnName + " ");
             builder.Append(c.DataType);
-            if (c.DataType == "char" || c.DataType == "varchar") {
+            if (c.DataType == "char" || c.DataType == "varchar" || c.DataType == "nchar" || c.DataType == "nvarchar" || c.DataType == "binary" || c.DataType == "varbinary") {
               if (c.MaxLength != -1)
                 builder.Append("(" + c.MaxLength + ")");
+              else
+                builder.Append("(max)");
             }
+            if (c.DataType == "decimal" || c.DataType == "numeric")
+              builder.Append("(" + c.Precision + "," + c.Scale + ")");
             builder.Append(",");
           }
           builder.Replace(",", "", builder.Length - 1, 1);
@@ -255,28 +268,43 @@ namespace CodeGenerator {
         case ProcedureType.Delete:
         case ProcedureType.SelectByPK:
           builder.Append("(");
-          // The "@" is written once before the loop, so the list is expected to name a single key
-          // column.
-          builder.Append("@");
           foreach (Column c in columns)
             if (c.IsPrimaryKey) {
-              builder.Append(c.ColumnName);
+              builder.Append("@" + c.ColumnName);
               builder.Append(" ");
               builder.Append(c.DataType);
+              if (c.DataType == "char" || c.DataType == "varchar" || c.DataType == "nchar" || c.DataType == "nvarchar" || c.DataType == "binary" || c.DataType == "varbinary") {
+                if (c.MaxLength != -1)
+                  builder.Append("(" + c.MaxLength + ")");
+                else
+                  builder.Append("(max)");
+              }
+              if (c.DataType == "decimal" || c.DataType == "numeric")
+                builder.Append("(" + c.Precision + "," + c.Scale + ")");
+              builder.Append(",");
             }
+          builder.Replace(",", "", builder.Length - 1, 1);
           builder.Append(")");
           break;
         case ProcedureType.DeleteByFK:
         case ProcedureType.SelectByFK:
           builder.Append("(");
-          // The same single "@" applies here, so one foreign key column is expected.
-          builder.Append("@");
           foreach (Column c in columns)
             if (c.IsForeignKey) {
-              builder.Append(c.ColumnName);
+              builder.Append("@" + c.ColumnName);
               builder.Append(" ");
               builder.Append(c.DataType);
+              if (c.DataType == "char" || c.DataType == "varchar" || c.DataType == "nchar" || c.DataType == "nvarchar" || c.DataType == "binary" || c.DataType == "varbinary") {
+                if (c.MaxLength != -1)
+                  builder.Append("(" + c.MaxLength + ")");
+                else
+                  builder.Append("(max)");
+              }
+              if (c.DataType == "decimal" || c.DataType == "numeric")
+                builder.Append("(" + c.Precision + "," + c.Scale + ")");
+              builder.Append(",");
             }
+          builder.Replace(",", "", builder.Length - 1, 1);
           builder.Append(")");
           break;
       }
@@ -343,7 +371,10 @@ namespace CodeGenerator {
               builder.Append("=");
               builder.Append("@");
               builder.Append(c.ColumnName);
+              builder.Append(" and ");
             }
+          // This strips the " and " after the last condition.
+          builder.Replace(" and ", "", builder.Length - 5, 5);
           break;
         case ProcedureType.Delete:
           builder.Append("delete from ");
@@ -355,7 +386,9 @@ namespace CodeGenerator {
               builder.Append("=");
               builder.Append("@");
               builder.Append(c.ColumnName);
+              builder.Append(" and ");
             }
+          builder.Replace(" and ", "", builder.Length - 5, 5);
           break;
         case ProcedureType.SelectAll:
           builder.Append("select * from ");
@@ -371,7 +404,9 @@ namespace CodeGenerator {
               builder.Append("=");
               builder.Append("@");
               builder.Append(c.ColumnName);
+              builder.Append(" and ");
             }
+          builder.Replace(" and ", "", builder.Length - 5, 5);
           break;
         case ProcedureType.SelectByFK:
           builder.Append("select * from ");
@@ -383,7 +418,9 @@ namespace CodeGenerator {
               builder.Append("=");
               builder.Append("@");
               builder.Append(c.ColumnName);
+              builder.Append(" and ");
             }
+          builder.Replace(" and ", "", builder.Length - 5, 5);
           break;
         case ProcedureType.DeleteByFK:
           builder.Append("delete from ");
@@ -395,7 +432,9 @@ namespace CodeGenerator {
               builder.Append("=");
               builder.Append("@");
               builder.Append(c.ColumnName);
+              builder.Append(" and ");
             }
+          builder.Replace(" and ", "", builder.Length - 5, 5);
           break;
       }
       // Each procedure ends with Go so that the next drop or create starts a fresh batch.

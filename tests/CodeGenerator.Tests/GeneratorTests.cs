@@ -19,6 +19,18 @@ namespace CodeGenerator.Tests
             };
         }
 
+        // A composite primary key whose columns are also two foreign keys.
+        static List<Column> OrderLines()
+        {
+            return new List<Column>
+            {
+                new Column { ColumnName = "OrderID", DataType = "int", ClrDataType = "int", IsPrimaryKey = true, IsForeignKey = true },
+                new Column { ColumnName = "ProductID", DataType = "int", ClrDataType = "int", IsPrimaryKey = true, IsForeignKey = true },
+                new Column { ColumnName = "Price", DataType = "decimal", ClrDataType = "decimal", Precision = 10, Scale = 2 },
+                new Column { ColumnName = "Note", DataType = "nvarchar", ClrDataType = "string" }
+            };
+        }
+
         static CodeGeneratorSettings Settings(string folder)
         {
             CodeGeneratorSettings settings = new CodeGeneratorSettings { ConnectionString = "Data Source=db;Password=\"p\"" };
@@ -68,6 +80,22 @@ namespace CodeGenerator.Tests
             Assert.Equal(on, code.Contains("RemoveByFK(int CustomerID)") && code.Contains("\"usp_OrdersRemoveByFK\""));
         }
 
+        [Fact]
+        public void Script_takes_every_key_column_once_with_its_length()
+        {
+            CodeGeneratorSettings settings = Settings(StandIn.NewFolder());
+            settings.SqlSettings.GenerateScriptForFKProcedures = true;
+            new SqlHelper("OrderLines", OrderLines(), settings).WriteTSQL();
+            string script = File.ReadAllText(settings.SqlSettings.FileName);
+
+            Assert.Contains("create procedure usp_OrderLinesAdd(@Price decimal(10,2),@Note nvarchar(max)) As", script);
+            Assert.Contains("create procedure usp_OrderLinesModify(@OrderID int,@ProductID int,@Price decimal(10,2),@Note nvarchar(max)) As update OrderLines set Price=@Price,Note=@Note where OrderID=@OrderID and ProductID=@ProductID\r\nGo", script);
+            Assert.Contains("create procedure usp_OrderLinesRemoveByPK(@OrderID int,@ProductID int) As delete from OrderLines where OrderID=@OrderID and ProductID=@ProductID\r\nGo", script);
+            Assert.Contains("create procedure usp_OrderLinesGetByPK(@OrderID int,@ProductID int) As select * from OrderLines where OrderID=@OrderID and ProductID=@ProductID\r\nGo", script);
+            Assert.Single(script.Split(new[] { "create procedure usp_OrderLinesGetByFK(@OrderID int,@ProductID int) As select * from OrderLines where OrderID=@OrderID and ProductID=@ProductID\r\nGo" }, 0).Skip(1));
+            Assert.Single(script.Split(new[] { "create procedure usp_OrderLinesRemoveByFK(@OrderID int,@ProductID int) As delete from OrderLines where OrderID=@OrderID and ProductID=@ProductID\r\nGo" }, 0).Skip(1));
+        }
+
         [Theory]
         [InlineData("Shop", SelectMethodReturnType.SqlDataReader, true)]
         [InlineData("", SelectMethodReturnType.DataSet, false)]
@@ -88,6 +116,8 @@ namespace CodeGenerator.Tests
                 new Column { ColumnName = "Name", DataType = "nvarchar", ClrDataType = "string" }
             };
             new CodeHelper("Customers", customers, settings).WriteCode();
+            new CodeHelper("OrderLines", OrderLines(), settings).WriteCode();
+            new CodeHelper("AuditLog", new List<Column> { new Column { ColumnName = "Message", DataType = "nvarchar", ClrDataType = "string" } }, settings).WriteCode();
             CodeHelper orders = new CodeHelper("Orders", Orders(), settings);
             orders.WriteCode();
             orders.WriteSqlHelper();
@@ -98,7 +128,7 @@ namespace CodeGenerator.Tests
             CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromFile(new CompilerParameters(
                 new[] { "System.dll", "System.Data.dll", "System.Xml.dll", "System.Configuration.dll" }) { GenerateInMemory = true }, files);
             Assert.Empty(results.Errors.Cast<CompilerError>().Select(e => e.ToString()));
-            Assert.Equal(3, files.Length);
+            Assert.Equal(5, files.Length);
             Assert.Contains("public class TblOrdersData", code);
             Assert.Contains("public static " + returnType + " GetByFK(int CustomerID)", code);
             Assert.Equal(ns != "", code.Contains("namespace Shop") && helper.Contains("namespace Shop"));

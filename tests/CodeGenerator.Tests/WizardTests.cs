@@ -95,7 +95,7 @@ namespace CodeGenerator.Tests
 
                     string sql = File.ReadAllText(script);
                     Assert.StartsWith("if exists", sql);
-                    Assert.Contains("create procedure usp_CustomersAdd(@Name nvarchar,@Phone varchar(20),@CountryCode char(2)) As insert into Customers", sql);
+                    Assert.Contains("create procedure usp_CustomersAdd(@Name nvarchar(100),@Phone varchar(20),@CountryCode char(2)) As insert into Customers", sql);
                     Assert.Contains("create procedure usp_OrdersGetByFK(@CustomerID int) As select * from Orders where CustomerID=@CustomerID", sql);
                     Assert.DoesNotContain("Products", sql);
                     Assert.Equal(new[] { "Customers.cs", "Orders.cs", "SqlHelper.cs", "shop.sql" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
