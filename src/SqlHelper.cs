@@ -218,7 +218,8 @@ namespace CodeGenerator {
                 builder.Append(c.DataType);
                 // A length is written for char, varchar, nchar, nvarchar, binary and varbinary, max
                 // where MaxLength is -1, and a precision and scale for decimal and numeric; other
-                // types get their default size. For example, varchar with MaxLength 50 gives "@Name varchar(50),".
+                // types get their default size. For example, varchar with MaxLength 50 gives "@Name
+                // varchar(50),".
                 if (c.DataType == "char" || c.DataType == "varchar" || c.DataType == "nchar" || c.DataType == "nvarchar" || c.DataType == "binary" || c.DataType == "varbinary")
                   if (c.MaxLength != -1)
                     builder.Append("(" + c.MaxLength + ")");
