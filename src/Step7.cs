@@ -4,7 +4,6 @@ using System.IO;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using CodeGenerator;
 namespace CodeGenerator
 {
 	public class Step7 : Form
