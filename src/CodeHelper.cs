@@ -67,7 +67,7 @@ namespace CodeGenerator
             {
                 foreach (Column c in columns)
                 {
-                    if (c.IsForeignKey == true)
+                    if (c.IsForeignKey)
                     {
                         WriteSelectByFKMethod();
                         WriteDeleteByFKMethod();
@@ -148,7 +148,7 @@ namespace CodeGenerator
             builder.Append("(");
             foreach (Column c in columns)
             {
-                if (c.IsPrimaryKey==true)
+                if (c.IsPrimaryKey)
                 {
                     // The SQL setting is read here rather than
                     // CodeSettings.IncludePrimaryKeyInInsert, so the C# method matches the
@@ -200,7 +200,7 @@ namespace CodeGenerator
                 int j = 0;
                 for (int i = 0; i < columns.Count; i++)
                 {
-                    if (columns[i].IsPrimaryKey == true)
+                    if (columns[i].IsPrimaryKey)
                     {
                         if (sqlsettings.IncludePrimaryKeyInInsert)
                         {
