@@ -170,7 +170,7 @@ namespace CodeGenerator
                 }
                 
             }
-            //this will remove the last "," in this con
+            //this will remove the last ","
             builder.Replace(",", "", builder.Length - 1, 1);
             builder.Append(")");
             builder.Append("\r\n"); //insert a new line
@@ -271,7 +271,7 @@ namespace CodeGenerator
                 builder.Append(c.ColumnName);
                 builder.Append(",");
             }
-            //this will remove the last "," in this con
+            //this will remove the last ","
             builder.Replace(",", "", builder.Length - 1, 1);
             builder.Append(")");
             builder.Append("\r\n"); //insert a new line
