@@ -61,8 +61,8 @@ namespace CodeGenerator {
       // Ordinal position keeps the declared column order, which becomes the parameter and column
       // order in the generated procedures.
       Columns.Sort = "ORDINAL_POSITION";
-      string[] pkTable = GetPrimaryKeys(tableName);
-      string[] fkTable = GetForeignKeys(tableName);
+      string[] pkColumns = GetPrimaryKeys(tableName);
+      string[] fkColumns = GetForeignKeys(tableName);
       List<Column> cols = new List<Column>();
       for (int i = 0; i < Columns.Count; i++) {
         Column c = new Column();
@@ -142,11 +142,11 @@ namespace CodeGenerator {
             break;
         }
         // Matching is by exact, case-sensitive name comparison against the key lists.
-        for (int j = 0; j < pkTable.Length; j++)
-          if (pkTable[j] == c.ColumnName)
+        for (int j = 0; j < pkColumns.Length; j++)
+          if (pkColumns[j] == c.ColumnName)
             c.IsPrimaryKey = true;
-        for (int j = 0; j < fkTable.Length; j++)
-          if (fkTable[j] == c.ColumnName)
+        for (int j = 0; j < fkColumns.Length; j++)
+          if (fkColumns[j] == c.ColumnName)
             c.IsForeignKey = true;
         cols.Add(c);
       }
