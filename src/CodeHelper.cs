@@ -786,16 +786,16 @@ namespace CodeGenerator
                 w.Write("{\r\n");
             }
             // Decoded as ASCII, so any non-ASCII character in the template becomes "?".
-            string s1 = Encoding.ASCII.GetString(buf);
+            string template = Encoding.ASCII.GetString(buf);
             
             if (!codesettings.ConnectionStringInConfig)
             {
                 // Replaces the config lookup with a verbatim string literal, doubling quotes to
                 // escape them. For example, a value of a"b becomes @"a""b". A null connection
                 // string becomes @"".
-                s1 = s1.Replace("ConfigurationManager.ConnectionStrings[\"connectionstring\"].ConnectionString", "@\"" + (strConn ?? "").Replace("\"", "\"\"") + "\"");
+                template = template.Replace("ConfigurationManager.ConnectionStrings[\"connectionstring\"].ConnectionString", "@\"" + (strConn ?? "").Replace("\"", "\"\"") + "\"");
             }
-            w.Write(s1);
+            w.Write(template);
             if (codesettings.Namespace!="")
             {
                 w.Write("}\r\n");
